@@ -79,7 +79,7 @@ namespace SparkDotNetCore.DetectCore
                             };
                             return DiaResult;
                         }
-                        return JsonConvert.DeserializeObject<DiaResult>(Result,settings);
+                        return DiaResult = JsonConvert.DeserializeObject<DiaResult>(Result,settings);
                     }
                     finally
                     {
@@ -141,7 +141,7 @@ namespace SparkDotNetCore.DetectCore
                             };
                             return DiaResult;
                         }
-                        return JsonConvert.DeserializeObject<DiaResult>(Result,settings);
+                        return DiaResult = JsonConvert.DeserializeObject<DiaResult>(Result,settings);
                     }
                     finally
                     {

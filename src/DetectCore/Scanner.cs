@@ -68,7 +68,7 @@ namespace SparkDotNetCore.DetectCore
                             DiaResult = new DiaResult(){ErrorMsg = "DETECTING_RESULT_ISNULL:" + _result,Status = "DETECTING_RESULT_ISNULL"};
                             return DiaResult;
                         }
-                        return JsonConvert.DeserializeObject<DiaResult>(Result,settings);
+                        return DiaResult = JsonConvert.DeserializeObject<DiaResult>(Result,settings);
                     }
                     finally
                     {
@@ -125,7 +125,7 @@ namespace SparkDotNetCore.DetectCore
                             DiaResult = new DiaResult(){ErrorMsg = "DETECTING_RESULT_ISNULL:" + _result,Status = "DETECTING_RESULT_ISNULL"};
                             return DiaResult;
                         }
-                        return JsonConvert.DeserializeObject<DiaResult>(Result,settings);
+                        return DiaResult = JsonConvert.DeserializeObject<DiaResult>(Result,settings);
                     }
                     finally
                     {
