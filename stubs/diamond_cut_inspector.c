@@ -126,6 +126,16 @@ static void unload(Model *m)
     free(m->tri);
 }
 
+/* The model's bounding box: lo and hi get the least and the greatest x, y and z. */
+static void bounds(const Model *m, double lo[3], double hi[3])
+{
+    for (int j = 0; j < 3; j++) { lo[j] = INFINITY; hi[j] = -INFINITY; }
+    for (int i = 0; i < 3 * m->nv; i++) {
+        lo[i % 3] = fmin(lo[i % 3], m->v[i]);
+        hi[i % 3] = fmax(hi[i % 3], m->v[i]);
+    }
+}
+
 /* Width of the vertices at or above zfloor across direction a (radians), in model units. */
 static double width(const Model *m, double a, double zfloor)
 {
@@ -180,15 +190,9 @@ static void put_detail(Buf *b, const char *name, const char *prefix, const doubl
 /* Measures the model: z up, the table at the top, the culet at the bottom. */
 static char *measure(const Model *m)
 {
-    double xmin = INFINITY, xmax = -INFINITY, ymin = INFINITY, ymax = -INFINITY;
-    double zmin = INFINITY, zmax = -INFINITY;
-    for (int i = 0; i < m->nv; i++) {
-        const double *p = m->v + 3 * i;
-        xmin = fmin(xmin, p[0]); xmax = fmax(xmax, p[0]);
-        ymin = fmin(ymin, p[1]); ymax = fmax(ymax, p[1]);
-        zmin = fmin(zmin, p[2]); zmax = fmax(zmax, p[2]);
-    }
-    double cx = (xmin + xmax) / 2, cy = (ymin + ymax) / 2;
+    double lo[3], hi[3];
+    bounds(m, lo, hi);
+    double cx = (lo[0] + hi[0]) / 2, cy = (lo[1] + hi[1]) / 2, zmin = lo[2], zmax = hi[2];
     double table_z = zmax - 1e-4 * (zmax - zmin);
     double diameter[8], table[4], crown[16], pav[16], crown_angle[16], pav_angle[16], mean = 0;
     for (int k = 0; k < 8; k++) mean += (diameter[k] = width(m, k * PI / 8, -INFINITY)) / 8;
@@ -245,12 +249,9 @@ void FreeString(char *str)
  * (mirrored, as seen from there). A face is shaded by a light slanted from the viewer's side. */
 static int draw(const Model *m, const char *path, int w, int h, int side)
 {
-    double xmin = INFINITY, xmax = -INFINITY, ymin = INFINITY, ymax = -INFINITY;
-    for (int i = 0; i < m->nv; i++) {
-        xmin = fmin(xmin, m->v[3 * i]); xmax = fmax(xmax, m->v[3 * i]);
-        ymin = fmin(ymin, m->v[3 * i + 1]); ymax = fmax(ymax, m->v[3 * i + 1]);
-    }
-    double s = 0.9 * fmin(w, h) / fmax(fmax(xmax - xmin, ymax - ymin), 1e-12);
+    double lo[3], hi[3];
+    bounds(m, lo, hi);
+    double s = 0.9 * fmin(w, h) / fmax(fmax(hi[0] - lo[0], hi[1] - lo[1]), 1e-12);
     unsigned char *img = w > 0 && h > 0 ? calloc((size_t)w * h, 3) : NULL;
     if (!img) return 0;
     for (int t = 0; t < m->nt; t++) {
@@ -260,8 +261,8 @@ static int draw(const Model *m, const char *path, int w, int h, int side)
         double x[3], y[3], e1[3], e2[3];
         for (int j = 0; j < 3; j++) {
             const double *p = m->v + 3 * f[j];
-            x[j] = w / 2.0 + side * (p[0] - (xmin + xmax) / 2) * s;
-            y[j] = h / 2.0 - (p[1] - (ymin + ymax) / 2) * s;
+            x[j] = w / 2.0 + side * (p[0] - (lo[0] + hi[0]) / 2) * s;
+            y[j] = h / 2.0 - (p[1] - (lo[1] + hi[1]) / 2) * s;
             e1[j] = p1[j] - p0[j];
             e2[j] = p2[j] - p0[j];
         }
