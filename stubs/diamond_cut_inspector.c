@@ -136,22 +136,8 @@ static void bounds(const Model *m, double lo[3], double hi[3])
     }
 }
 
-/* Width of the vertices at or above zfloor across direction a (radians), in model units. */
-static double width(const Model *m, double a, double zfloor)
-{
-    double lo = INFINITY, hi = -INFINITY;
-    for (int i = 0; i < m->nv; i++) {
-        const double *p = m->v + 3 * i;
-        if (p[2] < zfloor) continue;
-        double d = p[0] * cos(a) + p[1] * sin(a);
-        if (d < lo) lo = d;
-        if (d > hi) hi = d;
-    }
-    return hi - lo;
-}
-
-/* The vertex at or above zfloor that reaches farthest from (cx, cy) in direction a; *reach
- * gets how far. */
+/* The vertex at or above zfloor that reaches farthest from (cx, cy) in direction a (radians);
+ * *reach gets how far. */
 static const double *farthest(const Model *m, double a, double zfloor, double cx, double cy, double *reach)
 {
     const double *best = NULL;
@@ -162,6 +148,16 @@ static const double *farthest(const Model *m, double a, double zfloor, double cx
         if (p[2] >= zfloor && d > *reach) { *reach = d; best = p; }
     }
     return best;
+}
+
+/* Width of the vertices at or above zfloor across direction a: how far they reach one way and
+ * the other. */
+static double width(const Model *m, double a, double zfloor, double cx, double cy)
+{
+    double there, back;
+    farthest(m, a, zfloor, cx, cy, &there);
+    farthest(m, a + PI, zfloor, cx, cy, &back);
+    return there + back;
 }
 
 /* A reply {"Status":status,key:message}, the message formatted as printf does. */
@@ -195,8 +191,8 @@ static char *measure(const Model *m)
     double cx = (lo[0] + hi[0]) / 2, cy = (lo[1] + hi[1]) / 2, zmin = lo[2], zmax = hi[2];
     double table_z = zmax - 1e-4 * (zmax - zmin);
     double diameter[8], table[4], crown[16], pav[16], crown_angle[16], pav_angle[16], mean = 0;
-    for (int k = 0; k < 8; k++) mean += (diameter[k] = width(m, k * PI / 8, -INFINITY)) / 8;
-    for (int k = 0; k < 4; k++) table[k] = 100 * width(m, k * PI / 4, table_z) / mean;
+    for (int k = 0; k < 8; k++) mean += (diameter[k] = width(m, k * PI / 8, -INFINITY, cx, cy)) / 8;
+    for (int k = 0; k < 4; k++) table[k] = 100 * width(m, k * PI / 4, table_z, cx, cy) / mean;
     for (int k = 0; k < 16; k++) {
         double a = k * PI / 8, girdle_r, table_r;
         const double *g = farthest(m, a, -INFINITY, cx, cy, &girdle_r);
