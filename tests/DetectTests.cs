@@ -3,6 +3,7 @@ using SparkDotNetCore.DetectCore;
 using SparkDotNetCore.DetectCore.Entity;
 using SparkDotNetCore.DetectCore.Enum;
 using System;
+using System.IO;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -66,6 +67,15 @@ namespace SparkDotNetCore.Tests
             var result = await running;
             Assert.Equal("USER_CANCLE", result.Status);
             Assert.Equal(DetectionStatus.Cancel, scanner.Status);
+
+            // The writer opens once native code reads the model, so Dispose lands mid-run.
+            var fifo = Models.Fifo();
+            var oval = new OvalScanner(new Diamond { Obj = fifo });
+            running = oval.DetectAsync();
+            using (new StreamWriter(fifo))
+                oval.Dispose();
+            Assert.Equal("USER_CANCLE", (await running).Status);
+            Assert.Equal(DetectionStatus.Cancel, oval.Status);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 
@@ -26,6 +27,14 @@ namespace SparkDotNetCore.Tests
             }
             var path = Path.GetTempFileName();
             File.WriteAllText(path, text.ToString());
+            return path;
+        }
+
+        /// <summary>Makes a named pipe to stand as a model, for a run that waits on its reader.</summary>
+        public static string Fifo()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Process.Start("mkfifo", path).WaitForExit();
             return path;
         }
     }

@@ -52,6 +52,8 @@ namespace SparkDotNetCore.DetectCore
             // Each run gets a fresh token source, so an earlier Cancel does not affect the new
             // run.
             _cts = new CancellationTokenSource();
+            // The run reads its own token, which stays usable after Dispose releases the source.
+            var token = _cts.Token;
             _detectionStatus = DetectionStatus.Detecting;
             // The input is converted to snake_case JSON before the native call.
             var inputJson = JsonHelper.ToSnakeCaseJson(Diamond);
@@ -67,7 +69,7 @@ namespace SparkDotNetCore.DetectCore
                         _result = Marshal.PtrToStringAnsi(ptr);
                         // Cancellation is checked only after the native call returns. A cancelled
                         // run still waits for native code, and its result is then thrown away.
-                        _cts.Token.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
                         // An empty or whitespace reply becomes an error result instead of going to
                         // the JSON parser.
                         if (_result == null || string.IsNullOrWhiteSpace(_result))
@@ -121,6 +123,7 @@ namespace SparkDotNetCore.DetectCore
             if (_detectionStatus == DetectionStatus.Detecting)
                 throw new InvalidOperationException("DETECTING");
             _cts = new CancellationTokenSource();
+            var token = _cts.Token;
             _detectionStatus = DetectionStatus.Detecting;
             try
             {
@@ -131,7 +134,7 @@ namespace SparkDotNetCore.DetectCore
                     {
                         ptr = DetectDiamond(inputJson);
                         _result = Marshal.PtrToStringAnsi(ptr);
-                        _cts.Token.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
                         if (_result == null || string.IsNullOrWhiteSpace(_result))
                         {
                             DiaResult = new DiaResult()

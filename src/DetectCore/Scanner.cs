@@ -47,6 +47,8 @@ namespace SparkDotNetCore.DetectCore
             }
             // A new token source per run keeps an old cancellation from ending a new run.
             _cts = new CancellationTokenSource();
+            // The run reads its own token, which stays usable after Dispose releases the source.
+            var token = _cts.Token;
             _detectionStatus = DetectionStatus.Detecting;
             var inputJson = JsonHelper.ToSnakeCaseJson(Diamond);
             try
@@ -61,7 +63,7 @@ namespace SparkDotNetCore.DetectCore
                         _result = Marshal.PtrToStringAnsi(ptr);
                         // The check runs after native code returns, so a cancelled run still waits
                         // for DetectDiamond to finish.
-                        _cts.Token.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
                         // A blank reply becomes a DETECTING_RESULT_ISNULL result instead of
                         // reaching the parser.
                         if (_result == null || string.IsNullOrWhiteSpace(_result)){
@@ -109,6 +111,7 @@ namespace SparkDotNetCore.DetectCore
                 throw new InvalidOperationException("DETECTING");
             }
             _cts = new CancellationTokenSource();
+            var token = _cts.Token;
             _detectionStatus = DetectionStatus.Detecting;
             try
             {
@@ -119,7 +122,7 @@ namespace SparkDotNetCore.DetectCore
                     {
                         ptr = DetectDiamond(inputJson);
                         _result = Marshal.PtrToStringAnsi(ptr);
-                        _cts.Token.ThrowIfCancellationRequested();
+                        token.ThrowIfCancellationRequested();
                         if (_result == null || string.IsNullOrWhiteSpace(_result))
                         {
                             DiaResult = new DiaResult(){ErrorMsg = "DETECTING_RESULT_ISNULL:" + _result,Status = "DETECTING_RESULT_ISNULL"};
