@@ -208,6 +208,5 @@ namespace SparkDotNetCore.DetectCore
         /// </summary>
         ~OvalScanner() { Dispose(); }
         #endregion
-        private int _status;
     }
 }

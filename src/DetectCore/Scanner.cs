@@ -184,6 +184,5 @@ namespace SparkDotNetCore.DetectCore
         }
         ~Scanner() { Dispose(); }
         #endregion
-        private int _status;
     }
 }

@@ -15,7 +15,6 @@ namespace SparkDotNetCore.RenderCore
     public sealed class DiamondRayTracing
     {
         private RayTracingInput _input;
-        private RayTracingResult _result;
         private string inputJsonStr;
         private string resultJsonStr;
         #region 内联方法
