@@ -59,7 +59,7 @@ namespace SparkDotNetCore.DetectCore
             var inputJson = JsonHelper.ToSnakeCaseJson(Diamond);
             try
             {
-                var result = await Task.Run(() =>
+                return await Task.Run(() =>
                 {
                     IntPtr ptr = IntPtr.Zero;
                     try
@@ -92,7 +92,6 @@ namespace SparkDotNetCore.DetectCore
                         _detectionStatus = DetectionStatus.Complete;
                     }
                 }, _cts.Token);
-                return result;
             }
             catch (OperationCanceledException)
             {
@@ -127,7 +126,7 @@ namespace SparkDotNetCore.DetectCore
             _detectionStatus = DetectionStatus.Detecting;
             try
             {
-                var result = await Task.Run(() =>
+                return await Task.Run(() =>
                 {
                     IntPtr ptr = IntPtr.Zero;
                     try
@@ -153,7 +152,6 @@ namespace SparkDotNetCore.DetectCore
                         _detectionStatus = DetectionStatus.Complete;
                     }
                 }, _cts.Token);
-                return result;
             }
             catch (OperationCanceledException)
             {

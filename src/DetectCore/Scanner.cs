@@ -53,7 +53,7 @@ namespace SparkDotNetCore.DetectCore
             var inputJson = JsonHelper.ToSnakeCaseJson(Diamond);
             try
             {
-                var result = await Task.Run(() =>
+                return await Task.Run(() =>
                 {
                     IntPtr ptr = IntPtr.Zero;
                     try
@@ -81,7 +81,6 @@ namespace SparkDotNetCore.DetectCore
                         _detectionStatus = DetectionStatus.Complete;
                     }
                 }, _cts.Token);
-                return result;
             }
             catch (OperationCanceledException)
             {
@@ -115,7 +114,7 @@ namespace SparkDotNetCore.DetectCore
             _detectionStatus = DetectionStatus.Detecting;
             try
             {
-                var result = await Task.Run(() =>
+                return await Task.Run(() =>
                 {
                     IntPtr ptr = IntPtr.Zero;
                     try
@@ -137,7 +136,6 @@ namespace SparkDotNetCore.DetectCore
                         _detectionStatus = DetectionStatus.Complete;
                     }
                 }, _cts.Token);
-                return result;
             }
             catch (OperationCanceledException)
             {
